@@ -13,4 +13,16 @@ if [ -z "${DISPLAY:-}" ]; then
 fi
 
 dotnet build example/Example.csproj
+dotnet build stubs/SqlServer/SqlServer.csproj
+
+# DBManager 테스트용 SQL Server 대용(stubs/SqlServer)을 루프백에 띄운다.
+export WELVILIA_SQL_PORT=${WELVILIA_SQL_PORT:-1433}
+dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll "$WELVILIA_SQL_PORT" &
+SQL_PID=$!
+trap 'kill $SQL_PID ${XVFB_PID:-} 2>/dev/null || true' EXIT
+for _ in $(seq 50); do
+  (exec 3<>"/dev/tcp/127.0.0.1/$WELVILIA_SQL_PORT") 2>/dev/null && break
+  sleep 0.2
+done
+
 dotnet test tests/WELVILIA.Tests.csproj
