@@ -36,6 +36,13 @@ namespace WELVILIA.Tests
             Application.DoEvents();
         }
 
+        // 창이 닫히고 세 칸에 주어진 값이 들어 있다.
+        private void AssertClosedWith(frmSelectAddress objForm, string strAddress, string strX, string strY)
+        {
+            Assert.True(objForm.IsDisposed);
+            Assert.Equal(new[] { strAddress, strX, strY }, new[] { m_txtAddress.Text, m_txtX.Text, m_txtY.Text });
+        }
+
         [Fact]
         public void ClickOnSecondRowFillsBoxesAndCloses()
         {
@@ -50,10 +57,7 @@ namespace WELVILIA.Tests
             Call(objGrid, "OnMouseUp", objMouse);
             Call(objGrid, "OnMouseClick", objMouse);
 
-            Assert.Equal("경기 성남시 분당구 판교역로 166", m_txtAddress.Text);
-            Assert.Equal("127.11", m_txtX.Text);
-            Assert.Equal("37.39", m_txtY.Text);
-            Assert.True(objForm.IsDisposed);
+            AssertClosedWith(objForm, "경기 성남시 분당구 판교역로 166", "127.11", "37.39");
         }
 
         [Fact]
@@ -65,9 +69,7 @@ namespace WELVILIA.Tests
 
             Call(objGrid, "ProcessDialogKey", Keys.Enter);
 
-            Assert.Equal("경기 성남시 분당구 판교역로 166", m_txtAddress.Text);
-            Assert.Equal("37.39", m_txtY.Text);
-            Assert.True(objForm.IsDisposed);
+            AssertClosedWith(objForm, "경기 성남시 분당구 판교역로 166", "127.11", "37.39");
         }
 
         [Fact]
@@ -78,9 +80,7 @@ namespace WELVILIA.Tests
 
             Call(objGrid, "OnKeyUp", new KeyEventArgs(Keys.Escape));
 
-            Assert.Equal("전", m_txtAddress.Text);
-            Assert.Equal("x0", m_txtX.Text);
-            Assert.True(objForm.IsDisposed);
+            AssertClosedWith(objForm, "전", "x0", "y0");
         }
     }
 }
