@@ -75,10 +75,9 @@ namespace DevExpress.XtraGrid
         {
             base.OnMouseClick(e);
             GridView objView = MainView as GridView;
-            int nRowIndex = HitTest(e.X, e.Y).RowIndex;
-            if (objView != null && nRowIndex >= 0)
+            if (objView != null && HitTest(e.X, e.Y).RowIndex >= 0)
             {
-                objView.RaiseRowClick(new RowClickEventArgs(e, nRowIndex));
+                objView.RaiseRowClick(new RowClickEventArgs(e));
             }
         }
 

@@ -36,12 +36,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class RowClickEventArgs : MouseEventArgs
     {
-        public RowClickEventArgs(MouseEventArgs e, int nRowHandle) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta)
+        public RowClickEventArgs(MouseEventArgs e) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta)
         {
-            RowHandle = nRowHandle;
         }
-
-        public int RowHandle { get; }
     }
 
     public class GridAppearance
