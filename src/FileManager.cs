@@ -64,7 +64,7 @@ namespace WELVILIA
             }
             else
             {
-                return true;
+                return false;
             }
         }
 
@@ -136,7 +136,7 @@ namespace WELVILIA
 
             if (di.Exists)
             {
-                DirectoryInfo[] diArr = di.GetDirectories();
+                DirectoryInfo[] diArr = new[] { di }.Concat(di.GetDirectories("*", SearchOption.AllDirectories)).ToArray();
 
                 foreach (DirectoryInfo dri in diArr)
                 {
@@ -167,7 +167,7 @@ namespace WELVILIA
             if (arrTemp.Length > 0)
             {
                 string fileName = arrTemp[arrTemp.Length -1];
-                string rtnVal = fileName.Split('.')[0] + ConcatenateString + "." + fileName.Split('.')[1];
+                string rtnVal = fileName.Contains(".") ? fileName.Insert(fileName.LastIndexOf('.'), ConcatenateString) : fileName + ConcatenateString;
                 return rtnVal;
             }
             else
@@ -231,7 +231,7 @@ namespace WELVILIA
                 string temp = arrTemp[arrTemp.Length - 1];
                 string[] arrTemp2 = temp.Split('.');
 
-                if (arrTemp2.Length > 0)
+                if (arrTemp2.Length > 1)
                 {
                     return arrTemp2[arrTemp2.Length - 1];
                 }
@@ -262,7 +262,7 @@ namespace WELVILIA
 
                 if (arrTemp2.Length > 0)
                 {
-                    return arrTemp2[0];
+                    return temp.Contains(".") ? temp.Substring(0, temp.LastIndexOf('.')) : temp;
                 }
                 else
                 {

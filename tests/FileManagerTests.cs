@@ -29,6 +29,10 @@ namespace WELVILIA.Tests
             Assert.Equal("file", m_objFile.GetFileNameFromFullFileName(strPath));
             Assert.Equal("file.txt", m_objFile.GetFullNamesFromFullFileName(strPath));
             Assert.Equal("file_s.txt", m_objFile.GetConcatenateFileName(strPath, "_s"));
+            Assert.Equal("my.photo_s.jpg", m_objFile.GetConcatenateFileName("C:\\a\\my.photo.jpg", "_s"));
+            Assert.Equal("README_s", m_objFile.GetConcatenateFileName("C:\\a\\README", "_s"));
+            Assert.Equal("my.photo", m_objFile.GetFileNameFromFullFileName("C:\\a\\my.photo.jpg"));
+            Assert.Null(m_objFile.GetExtentionNameFromFullFileName("C:\\a\\README"));
         }
 
         [Fact]
@@ -43,7 +47,7 @@ namespace WELVILIA.Tests
             string strB = Path.Combine(m_strRoot, "b.txt");
             Assert.True(m_objFile.CopyFile(strA, strB));
             Assert.Equal("화물", File.ReadAllText(strB));
-            Assert.True(m_objFile.CopyFile(Path.Combine(m_strRoot, "none.txt"), Path.Combine(m_strRoot, "c.txt")));
+            Assert.False(m_objFile.CopyFile(Path.Combine(m_strRoot, "none.txt"), Path.Combine(m_strRoot, "c.txt")));
             Assert.False(File.Exists(Path.Combine(m_strRoot, "c.txt")));
 
             string strC = Path.Combine(m_strRoot, "c.txt");
