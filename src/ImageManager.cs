@@ -88,7 +88,10 @@ namespace WELVILIA
             {
                 using (FileStream fs = new FileStream(fileName, System.IO.FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
-                    image = System.Drawing.Image.FromStream(fs);
+                    // GDI+ 는 이미지가 있는 동안 스트림이 열려 있어야 하므로 메모리로 옮겨 읽는다
+                    MemoryStream ms = new MemoryStream();
+                    fs.CopyTo(ms);
+                    image = System.Drawing.Image.FromStream(ms);
                     fs.Dispose();
                     fs.Close();
                 }
@@ -171,7 +174,7 @@ namespace WELVILIA
         /// <returns></returns>
         public Image GetThumbnailImage(string fileName, int width, int height)
         {
-            FileStream pInStream  = new FileStream(fileName, FileMode.Open);                	
+            FileStream pInStream  = new FileStream(fileName, FileMode.Open, FileAccess.Read);                	
             Image image = Image.FromStream(pInStream);
 
             Size szMax = new Size(width, height);

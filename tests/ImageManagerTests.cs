@@ -46,7 +46,11 @@ namespace WELVILIA.Tests
         {
             Assert.Null(m_objImage.GetImage(Path.Combine(m_strRoot, "none.png")));
 
-            Assert.Equal(new Size(60, 30), m_objImage.GetThumbnailImage(m_strSource, 60, 60).Size);
+            // 다른 곳에서 읽기 전용으로 열어 둔 파일도 읽는다
+            using (new FileStream(m_strSource, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Assert.Equal(new Size(60, 30), m_objImage.GetThumbnailImage(m_strSource, 60, 60).Size);
+            }
 
             Image objImage = m_objImage.GetImage(m_strSource);
             Assert.Equal(new Size(40, 30), m_objImage.GetThumbnailImage(objImage, 40, 30).Size);
