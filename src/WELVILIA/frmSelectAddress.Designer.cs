@@ -73,7 +73,7 @@ namespace WELVILIA
             this.Name = "frmSelectAddress";
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "frmSelectCustomer";
-            this.Load += new System.EventHandler(this.frmSelectCustomer_Load);
+            this.Load += new System.EventHandler(this.frmSelectAddress_Load);
             ((System.ComponentModel.ISupportInitialize)(this.GridControlData)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.GridViewData)).EndInit();
             this.ResumeLayout(false);

@@ -74,7 +74,7 @@ namespace WELVILIA
             
         }
 
-        private void frmSelectCustomer_Load(object sender, EventArgs e)
+        private void frmSelectAddress_Load(object sender, EventArgs e)
         {
             GridColumnInfo.SetSelectAddressTableGrid((GridViewData.Columns));
             this.GridControlData.DataSource = m_pDataTable;
