@@ -134,20 +134,20 @@ namespace WELVILIA
 
             int width;
             int height;
-            double maxProp = (double)szMax.Width / (double)szMax.Height;
-            double realProp = (double)szReal.Width / (double)szReal.Height;
+            double maxProp = (double)szMax.Width / szMax.Height;
+            double realProp = (double)szReal.Width / szReal.Height;
 
             if (maxProp < realProp)
             {
                 //Width부터 최대 사이즈에 맞추기 
                 width = Math.Min(szMax.Width, szReal.Width);
-                height = (int)Math.Round((double)(width / realProp));
+                height = (int)Math.Round(width / realProp);
             }
             else
             {
                 //Height부터 최대 사이즈에 맞추기 
                 height = Math.Min(szMax.Height, szReal.Height);
-                width = (int)Math.Round((double)(height * realProp));
+                width = (int)Math.Round(height * realProp);
             }
 
             return new Size(width, height);

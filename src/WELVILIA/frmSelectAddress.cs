@@ -76,7 +76,7 @@ namespace WELVILIA
 
         private void frmSelectAddress_Load(object sender, EventArgs e)
         {
-            GridColumnInfo.SetSelectAddressTableGrid((GridViewData.Columns));
+            GridColumnInfo.SetSelectAddressTableGrid(GridViewData.Columns);
             this.GridControlData.DataSource = m_pDataTable;
 
         }
