@@ -268,9 +268,7 @@ namespace WELVILIA
                 objSqlDataAdapter.SelectCommand = objSqlCommand;
                 objSqlDataAdapter.Fill(objDataSet);
 
-                DataTable objDataTable = objDataSet.Tables[0];
-
-                return objDataTable;
+                return objDataSet.Tables[0];
             }
             catch (Exception e)
             {
@@ -311,9 +309,7 @@ namespace WELVILIA
                 objSqlDataAdapter.SelectCommand = objSqlCommand;
                 objSqlDataAdapter.Fill(objDataSet);
 
-                DataTable objDataTable = objDataSet.Tables[0];
-
-                return objDataTable;
+                return objDataSet.Tables[0];
             }
             catch (Exception e)
             {

@@ -16,20 +16,17 @@ namespace WELVILIA
 
         public string Combine(string s1, string s2)
         {
-            string str = s1 + "\\" + s2;
-            return str;
+            return s1 + "\\" + s2;
         }
 
         public string Combine(string s1, string s2, string s3)
         {
-            string str = s1 + "\\" + s2 + "\\" + s3;
-            return str;
+            return s1 + "\\" + s2 + "\\" + s3;
         }
 
         public string Combine(string s1, string s2, string s3, string s4)
         {
-            string str = s1 + "\\" + s2 + "\\" + s3 + "\\" + s4;
-            return str;
+            return s1 + "\\" + s2 + "\\" + s3 + "\\" + s4;
         }
 
         /// <summary>
@@ -161,14 +158,12 @@ namespace WELVILIA
         /// <returns></returns>
         public string GetConcatenateFileName(string FullFileName, string ConcatenateString)
         {
-            string fullFileName = FullFileName;
-            string[] arrTemp = fullFileName.Split('\\');
+            string[] arrTemp = FullFileName.Split('\\');
 
             if (arrTemp.Length > 0)
             {
                 string fileName = arrTemp[arrTemp.Length -1];
-                string rtnVal = fileName.Contains(".") ? fileName.Insert(fileName.LastIndexOf('.'), ConcatenateString) : fileName + ConcatenateString;
-                return rtnVal;
+                return fileName.Contains(".") ? fileName.Insert(fileName.LastIndexOf('.'), ConcatenateString) : fileName + ConcatenateString;
             }
             else
             {
@@ -315,8 +310,7 @@ namespace WELVILIA
         /// <returns></returns>
         public string GetFullFileName(string DirectoryName, string FileName)
         {
-            string fullFileName = Path.Combine(DirectoryName, FileName);
-            return fullFileName;
+            return Path.Combine(DirectoryName, FileName);
         }
 
         /// <summary>

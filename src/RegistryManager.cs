@@ -38,8 +38,7 @@ namespace WELVILIA
 
             if (RegKey == null)
             {
-                Exception er = new Exception("Registry SubKey가 없습니다.");
-                throw er;
+                throw new Exception("Registry SubKey가 없습니다.");
             }
             else
             {
